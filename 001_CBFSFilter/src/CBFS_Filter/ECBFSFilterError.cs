@@ -20,6 +20,13 @@ namespace CBFS_Filter
         {
         }
 
+        // Constructor - Takes a Windows or license error code and looks up its message
+        public ECBFSFilterError(uint ErrorCode)
+            : base((int)ErrorCode, GetMessageFromErrorCode((int)ErrorCode))
+        {
+            mErrorCode = (int)ErrorCode;
+        }
+
         private void ReleaseManagedResources()
         {
         }

@@ -2,9 +2,24 @@ namespace SBUtils
 {
     using System;
 
+    public class __Global
+    {
+
+    }
+
     public class Unit : __Global
     {
 
+    }
+
+    public interface IElDisposalTarget
+    {
+        void Destroy();
+    }
+
+    public interface IElDisposalTargetEx : IElDisposalTarget
+    {
+        void DestroyUnmanaged();
     }
 
     public class TSBDisposableBase : IDisposable

@@ -3,34 +3,6 @@ using System;
 using System.Net.Mail;
 
 using SBUtils;
-using SBStrUtils;
-using SBConstants;
-using SBArrayUtils;
-using SBX509;
-using SBPKCS7;
-using SBCMSSignature;
-using SBSymmetricCrypto;
-using SBMIME;
-using SBPDF;
-using BOMUtils;
-using SBASN1Tree;
-using SBASN1;
-using SBPGP;
-using SBPGPKeys;
-using SBMessages;
-using SBCharset;
-using SBCommon;
-using SBBusinessProcess;
-using SBRC4;
-using SBRSA;
-using SBMD5;
-using SBPrivateKeyInfo;
-using SBPublicKeyInfo;
-using SBRDN;
-using SBX520Extensions;
-using SBX520Attributes;
-using SBDH;
-using SBBlowfish;
 
 /* TPlShiftJISData */
 namespace csShiftJIS
