@@ -39,6 +39,7 @@ public class ScanFileTests
         finally
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", saved);
+            Directory.Delete(folder, true);
         }
     }
 }
