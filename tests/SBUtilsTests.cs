@@ -47,6 +47,17 @@ public class SBUtilsTests
         control.Dispose();
         Assert.True(control.IsDisposed);
         Assert.Equal(1, control.Destroyed);
+
+        // Free leaves the designer container and tells the Disposed listeners once.
+        var container = new System.ComponentModel.Container();
+        var held = new Control();
+        int disposedEvents = 0;
+        held.Disposed += (sender, e) => disposedEvents++;
+        container.Add(held);
+        held.Free();
+        held.Dispose();
+        Assert.Empty(container.Components);
+        Assert.Equal(1, disposedEvents);
     }
 
     [Fact]

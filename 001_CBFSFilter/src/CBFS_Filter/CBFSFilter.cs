@@ -1417,7 +1417,7 @@ namespace CBFS_Filter
       }
       set
       {
-        // This setter has no active check, unlike the other handler setters.
+        CheckInactive();
         mOnPostCanFileBeDeletedC = value;
       }
     }

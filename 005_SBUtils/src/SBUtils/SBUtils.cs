@@ -143,6 +143,7 @@ namespace SBUtils
                 finally
                 {
                     this.FDisposed = true;
+                    base.Dispose(Disposing);
                 }
             }
         }
