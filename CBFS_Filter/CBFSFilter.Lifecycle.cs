@@ -71,9 +71,9 @@ namespace CBFS_Filter
                 result = Module1.CBFSFltGetRuleFromCache(mListHead, Index, RuleType, out Mask, out EaName, out accessFlags, out callbackFlags, out notifyFlags);
             else
                 result = Module1.CBFSFltGetRule(mFilterId, Index, RuleType, out Mask, out EaName, out accessFlags, out callbackFlags, out notifyFlags);
-            AccessFlags = (CBFSFltAccessFlags)(int)accessFlags;
-            CallbackFlags = (CBFSFltCallbackFlags)(int)callbackFlags;
-            NotifyFlags = (CBFSFltNotifyFlags)(int)notifyFlags;
+            AccessFlags = (CBFSFltAccessFlags)accessFlags;
+            CallbackFlags = (CBFSFltCallbackFlags)callbackFlags;
+            NotifyFlags = (CBFSFltNotifyFlags)notifyFlags;
             return result != 0;
         }
 

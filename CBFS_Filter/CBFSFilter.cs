@@ -70,9 +70,7 @@ namespace CBFS_Filter
     uint errorCode;
     int result;
 
-    IntPtr prod;
-    prod = Marshal.StringToHGlobalAnsi(ProductName);
-    nstrProductName = (sbyte*) (void*) prod;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
     // The error code is read straight after the native call and before the buffer is freed, so the
     // free cannot replace the value that describes this failure.
     result = Module1.CBFSFltInitialize(nstrProductName);
@@ -110,17 +108,11 @@ namespace CBFS_Filter
     char* nstrReparseMask;
     sbyte* nstrProductName;
     sbyte* nstrLicenseKey;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
+    nstrReparseMask = (char*) Marshal.StringToHGlobalUni(ReparseMask);
 
-    IntPtr rmask = Marshal.StringToHGlobalUni(ReparseMask);
-
-    nstrReparseMask = (char*) (void*) rmask;
-
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     IntPtr licKey = Marshal.StringToHGlobalAnsi(mLicenseKey);
 
@@ -164,17 +156,11 @@ namespace CBFS_Filter
       default:
         return false;
     }
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
+    nstrReparseMask = (char*) Marshal.StringToHGlobalUni(ReparseMask);
 
-    IntPtr rmask = Marshal.StringToHGlobalUni(ReparseMask);
-
-    nstrReparseMask = (char*) (void*) rmask;
-
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     IntPtr licKey = Marshal.StringToHGlobalAnsi(mLicenseKey);
 
@@ -198,13 +184,9 @@ namespace CBFS_Filter
     char* nstrMask;
     sbyte* nstrProductName;
     sbyte* nstrLicenseKey;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
-
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     IntPtr licKey = Marshal.StringToHGlobalAnsi(mLicenseKey);
 
@@ -228,9 +210,7 @@ namespace CBFS_Filter
   {
     sbyte* nstrProductName;
     sbyte* nstrLicenseKey;
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     IntPtr licKey = Marshal.StringToHGlobalAnsi(mLicenseKey);
 
@@ -249,19 +229,15 @@ namespace CBFS_Filter
     char* nstrMask;
     sbyte* nstrProductName;
 
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
-
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     bool result;
 
     // Success here means a return of exactly 1. Most rule calls in this class accept any nonzero
     // value instead.
-    result = Module1.CBFSFltAddDefaultRule(nstrMask, (uint)(int)AccessFlag, nstrProductName) == 1;
+    result = Module1.CBFSFltAddDefaultRule(nstrMask, (uint)AccessFlag, nstrProductName) == 1;
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
     Marshal.FreeHGlobal((IntPtr) nstrProductName);
@@ -274,18 +250,14 @@ namespace CBFS_Filter
   {
     char* nstrMask;
     sbyte* nstrProductName;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
-
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     bool result;
 
     // As with adding, only a return of exactly 1 counts as success.
-    result = Module1.CBFSFltDeleteDefaultRule(nstrMask, (uint)(int)AccessFlag, nstrProductName) == 1;
+    result = Module1.CBFSFltDeleteDefaultRule(nstrMask, (uint)AccessFlag, nstrProductName) == 1;
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
     Marshal.FreeHGlobal((IntPtr) nstrProductName);
@@ -298,9 +270,7 @@ namespace CBFS_Filter
   {
     sbyte* nstrProductName;
 
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     int result;
 
@@ -315,9 +285,7 @@ namespace CBFS_Filter
   public unsafe bool DisableDefaultRules(string ProductName)
   {
     sbyte* nstrProductName;
-    IntPtr prodName = Marshal.StringToHGlobalAnsi(ProductName);
-
-    nstrProductName = (sbyte*) (void*) prodName;
+    nstrProductName = (sbyte*) Marshal.StringToHGlobalAnsi(ProductName);
 
     bool result;
 
@@ -332,9 +300,7 @@ namespace CBFS_Filter
   public unsafe bool AddFilterAccessRule(string Mask, CBFSFltAccessFlags AccessFlag)
   {
     char* nstrMask;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
-
-    nstrMask = (char*) (void*) mask;
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
     bool result;
 
@@ -342,9 +308,9 @@ namespace CBFS_Filter
     // While it is active, the rule goes straight to the driver. The last cache argument, 1,
     // selects the filter-rule list; 2 selects the pass-through list.
     if (!mFilterActive)
-      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, (uint)(int)AccessFlag, 0, 0, 1) != 0);
+      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, (uint)AccessFlag, 0, 0, 1) != 0);
     else
-      result = (Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, (uint)(int)AccessFlag, 0, 0) != 0);
+      result = (Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, (uint)AccessFlag, 0, 0) != 0);
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
 
@@ -357,31 +323,26 @@ namespace CBFS_Filter
     char* nstrMask;
     sbyte* nstrEaName;
 
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
-
-    // For a null EaName this gives IntPtr.Zero. The null pointer then selects the rule call
-    // without an EA name, and FreeHGlobal on zero does nothing.
-    IntPtr ea = Marshal.StringToHGlobalUni(EaName);
-
-    // The name is marshalled as UTF-16 even though the pointer is typed sbyte*. The native side
-    // receives wide characters.
-    nstrEaName = (sbyte*) (void*) ea;
+    // For a null EaName this gives a null pointer, which then selects the rule call without an EA
+    // name; FreeHGlobal on it does nothing. The name is marshalled as UTF-16 even though the
+    // pointer is typed sbyte*. The native side receives wide characters.
+    nstrEaName = (sbyte*) Marshal.StringToHGlobalUni(EaName);
 
     int result;
     if (!mFilterActive)
     {
-      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, (uint)(int)AccessFlag, 0, 0, 1);
+      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, (uint)AccessFlag, 0, 0, 1);
     }
     else
     {
       // A null EA name goes through the plain rule call, because the Ex call is used only when a
       // name is given. The cache call takes the pointer in either case.
       if (nstrEaName == null)
-        result = Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, (uint)(int)AccessFlag, 0, 0);
+        result = Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, (uint)AccessFlag, 0, 0);
       else
-        result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 1, nstrMask, nstrEaName, (uint)(int)AccessFlag, 0, 0);
+        result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 1, nstrMask, nstrEaName, (uint)AccessFlag, 0, 0);
     }
     Marshal.FreeHGlobal((IntPtr) nstrMask);
     Marshal.FreeHGlobal((IntPtr) nstrEaName);
@@ -393,18 +354,16 @@ namespace CBFS_Filter
   public unsafe bool AddFilterRule(string Mask, CBFSFltCallbackFlags CallbackFlag, CBFSFltNotifyFlags NotifyFlag)
   {
     char* nstrMask;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
-
-    nstrMask = (char*) (void*) mask;
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
     bool result;
 
     // Callback and notify rules pass zero as the access flag. This is the reverse of
     // AddFilterAccessRule.
     if (!mFilterActive)
-      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag, 1) != 0);
+      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, 0, (uint)CallbackFlag, (uint)NotifyFlag, 1) != 0);
     else
-      result = (Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag) != 0);
+      result = (Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, 0, (uint)CallbackFlag, (uint)NotifyFlag) != 0);
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
 
@@ -417,25 +376,21 @@ namespace CBFS_Filter
     char* nstrMask;
     sbyte* nstrEaName;
 
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
-
-    IntPtr ea = Marshal.StringToHGlobalUni(EaName);
-
-    nstrEaName = (sbyte*) (void*) ea;
+    nstrEaName = (sbyte*) Marshal.StringToHGlobalUni(EaName);
 
     int result;
     if (!mFilterActive)
     {
-      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag, 1);
+      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, 0, (uint)CallbackFlag, (uint)NotifyFlag, 1);
     }
     else
     {
       if (nstrEaName == null)
-        result = Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag);
+        result = Module1.CBFSFltAcceptRule(mVCB.ToPointer(), mFilterId, nstrMask, 0, (uint)CallbackFlag, (uint)NotifyFlag);
       else
-        result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 1, nstrMask, nstrEaName, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag);
+        result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 1, nstrMask, nstrEaName, 0, (uint)CallbackFlag, (uint)NotifyFlag);
     } 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
     Marshal.FreeHGlobal((IntPtr) nstrEaName);
@@ -448,17 +403,15 @@ namespace CBFS_Filter
   {
     char* nstrMask;
     bool result = true;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
-
-    nstrMask = (char*) (void*) mask;
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
     // The rule is removed from the driver only while the filter is active. It is always removed
     // from the cache, so it does not come back on the next start.
     if (mFilterActive)
-      result = (Module1.CBFSFltRemoveRuleByMask(mFilterId, 1, nstrMask, (uint)(int)AccessFlag, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag) != 0);
+      result = (Module1.CBFSFltRemoveRuleByMask(mFilterId, 1, nstrMask, (uint)AccessFlag, (uint)CallbackFlag, (uint)NotifyFlag) != 0);
 
     // The cache result is ignored. While the filter is inactive this method always returns true.
-    Module1.CBFSFltRemoveRuleByMaskFromCache(mListHead, nstrMask, (uint)(int)AccessFlag, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag, 1);
+    Module1.CBFSFltRemoveRuleByMaskFromCache(mListHead, nstrMask, (uint)AccessFlag, (uint)CallbackFlag, (uint)NotifyFlag, 1);
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
 
@@ -490,17 +443,15 @@ namespace CBFS_Filter
   public unsafe bool AddPassThroughAccessRule(string Mask, CBFSFltAccessFlags AccessFlag)
   {
     char* nstrMask;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
-
-    nstrMask = (char*) (void*) mask;
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
     bool result;
 
     // Pass-through rules use list selector 2, both in the cache and in the driver call.
     if (!mFilterActive)
-      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, (uint)(int)AccessFlag, 0, 0, 2) != 0);
+      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, (uint)AccessFlag, 0, 0, 2) != 0);
     else
-      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, (sbyte*) 0, (uint)(int)AccessFlag, 0, 0) != 0;
+      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, (sbyte*) 0, (uint)AccessFlag, 0, 0) != 0;
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
 
@@ -512,23 +463,19 @@ namespace CBFS_Filter
   {
     char* nstrMask;
     sbyte* nstrEaName;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
+    nstrEaName = (sbyte*) Marshal.StringToHGlobalUni(EaName);
 
-    IntPtr ea = Marshal.StringToHGlobalUni(EaName);
-
-    nstrEaName = (sbyte*) (void*) ea;
-
-    int result = 0;
+    int result;
     if (!mFilterActive)
     {
       // Unlike the filter-rule variant, a null EaName is not branched on here. The possibly null
       // pointer goes to the native call as it is.
-      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, (uint)(int)AccessFlag, 0, 0, 2);
+      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, (uint)AccessFlag, 0, 0, 2);
     }
     else
-      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, nstrEaName, (uint)(int)AccessFlag, 0, 0);
+      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, nstrEaName, (uint)AccessFlag, 0, 0);
     Marshal.FreeHGlobal((IntPtr) nstrMask);
     Marshal.FreeHGlobal((IntPtr) nstrEaName);
 
@@ -539,16 +486,14 @@ namespace CBFS_Filter
   public unsafe bool AddPassThroughRule(string Mask, CBFSFltCallbackFlags CallbackFlag, CBFSFltNotifyFlags NotifyFlag)
   {
     char* nstrMask;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
-
-    nstrMask = (char*) (void*) mask;
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
     bool result;
 
     if (!mFilterActive)
-      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag, 2) != 0);
+      result = (Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, (sbyte*) 0, 0, (uint)CallbackFlag, (uint)NotifyFlag, 2) != 0);
     else
-      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, (sbyte*) 0, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag) != 0;
+      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, (sbyte*) 0, 0, (uint)CallbackFlag, (uint)NotifyFlag) != 0;
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
 
@@ -561,21 +506,17 @@ namespace CBFS_Filter
     char* nstrMask;
     sbyte* nstrEaName;
 
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
-    nstrMask = (char*) (void*) mask;
+    nstrEaName = (sbyte*) Marshal.StringToHGlobalUni(EaName);
 
-    IntPtr ea = Marshal.StringToHGlobalUni(EaName);
-
-    nstrEaName = (sbyte*) (void*) ea;
-
-    int result = 0;
+    int result;
     if (!mFilterActive)
     {
-      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag, 2);
+      result = Module1.CBFSFltAcceptRuleToCache(mListHead, nstrMask, nstrEaName, 0, (uint)CallbackFlag, (uint)NotifyFlag, 2);
     }
     else
-      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, nstrEaName, 0, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag);
+      result = Module1.CBFSFltAcceptRuleEx(mVCB.ToPointer(), mFilterId, 2, nstrMask, nstrEaName, 0, (uint)CallbackFlag, (uint)NotifyFlag);
     Marshal.FreeHGlobal((IntPtr) nstrMask);
     Marshal.FreeHGlobal((IntPtr) nstrEaName);
 
@@ -587,16 +528,14 @@ namespace CBFS_Filter
   {
     char* nstrMask;
     bool result = true;
-    IntPtr mask = Marshal.StringToHGlobalUni(Mask);
-
-    nstrMask = (char*) (void*) mask;
+    nstrMask = (char*) Marshal.StringToHGlobalUni(Mask);
 
     // As with filter rules, the driver is updated only while the filter is active, the cache is
     // always updated, and the return value reflects only the driver.
     if (mFilterActive)
-      result = (Module1.CBFSFltRemoveRuleByMask(mFilterId, 2, nstrMask, (uint)(int)AccessFlag, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag) != 0);
+      result = (Module1.CBFSFltRemoveRuleByMask(mFilterId, 2, nstrMask, (uint)AccessFlag, (uint)CallbackFlag, (uint)NotifyFlag) != 0);
 
-    Module1.CBFSFltRemoveRuleByMaskFromCache(mListHead, nstrMask, (uint)(int)AccessFlag, (uint)(int)CallbackFlag, (uint)(int)NotifyFlag, 2);
+    Module1.CBFSFltRemoveRuleByMaskFromCache(mListHead, nstrMask, (uint)AccessFlag, (uint)CallbackFlag, (uint)NotifyFlag, 2);
 
     Marshal.FreeHGlobal((IntPtr) nstrMask);
 
@@ -606,8 +545,7 @@ namespace CBFS_Filter
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.GetPassThroughRule"]/*' />
   public bool GetPassThroughRule(int Index, out string Mask, out CBFSFltAccessFlags AccessFlag, out CBFSFltCallbackFlags CallbackFlag, out CBFSFltNotifyFlags NotifyFlag)
   {
-    string EaName = null;
-    EaName = string.Empty;
+    string EaName;
     // The EA name read by the shared helper is thrown away, so callers of this overload get only
     // the mask and the flags.
     return GetFilterRuleExInt(Index, 2, out Mask, out EaName, out AccessFlag, out CallbackFlag, out NotifyFlag);
@@ -654,11 +592,9 @@ namespace CBFS_Filter
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.ResetTimeout"]/*' />
   public unsafe bool ResetTimeout(uint Timeout)
   {
-    bool result;
     // Throws when the filter is inactive, because the call needs a live VCB.
     CheckActive();
-    result = (Module1.CBFSFltResetTimeout((CBFSFILTER_VCB*) mVCB.ToPointer(), Timeout) !=0);
-    return result;
+    return Module1.CBFSFltResetTimeout((CBFSFILTER_VCB*) mVCB.ToPointer(), Timeout) != 0;
   }
 
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.CreateNonCbFile"]/*' />
@@ -667,9 +603,7 @@ namespace CBFS_Filter
     SafeFileHandle result;
     char* nstrFileName;
     sbyte* nstrLicenseKey;
-    IntPtr fn = Marshal.StringToHGlobalUni(FileName);
-
-    nstrFileName = (char*) (void*) fn;
+    nstrFileName = (char*) Marshal.StringToHGlobalUni(FileName);
 
     IntPtr licKey= Marshal.StringToHGlobalAnsi(mLicenseKey);
 
@@ -690,9 +624,7 @@ namespace CBFS_Filter
     SafeFileHandle result;
     char* nstrFileName;
     sbyte* nstrLicenseKey;
-    IntPtr fn = Marshal.StringToHGlobalUni(FileName);
-
-    nstrFileName = (char*) (void*) fn;
+    nstrFileName = (char*) Marshal.StringToHGlobalUni(FileName);
 
     IntPtr licKey= Marshal.StringToHGlobalAnsi(mLicenseKey);
 
@@ -714,9 +646,7 @@ namespace CBFS_Filter
     CheckActive();
     char* nstrFileName;
     sbyte* nstrLicenseKey;
-    IntPtr fn = Marshal.StringToHGlobalUni(FileName);
-
-    nstrFileName = (char*) (void*) fn;
+    nstrFileName = (char*) Marshal.StringToHGlobalUni(FileName);
 
     IntPtr licKey= Marshal.StringToHGlobalAnsi(mLicenseKey);
 
@@ -743,7 +673,6 @@ namespace CBFS_Filter
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.AddBytesToWriteBuffer"]/*' />
   public bool AddBytesToWriteBuffer(ushort WriteBufferExtraBytes)
   {
-    int result;
     // While the filter is inactive, the size is only stored for later use and true is returned
     // without any native call. While it is active, the driver is asked to extend the buffer, and
     // success means a return of exactly 1.
@@ -752,36 +681,29 @@ namespace CBFS_Filter
       mWriteBufferExtraSize = WriteBufferExtraBytes;
       return true;
     }
-    result = Module1.CBFSFltExtendWriteBufferLength(mFilterId, WriteBufferExtraBytes);
-    return result == 1;
+    return Module1.CBFSFltExtendWriteBufferLength(mFilterId, WriteBufferExtraBytes) == 1;
   }
 
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.FlushNotificationQueue"]/*' />
   public bool FlushNotificationQueue()
   {
-    bool result;
     CheckActive();
     // Needs an active filter, then waits on the native side for the notification queue of this
     // filter id.
-    result = (Module1.CBFSFltWaitForNotificationQueueComplete(mFilterId) != 0);
-    return result;
+    return Module1.CBFSFltWaitForNotificationQueueComplete(mFilterId) != 0;
   }
 
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.EnableProcessProtection"]/*' />
   public static bool EnableProcessProtection()
   {
-    bool result;
     // This is a static, process-wide switch. 1 turns protection on and 0 turns it off.
-    result = (Module1.CBFSFltSetProcessProtectionState(1) != 0);
-    return result;
+    return Module1.CBFSFltSetProcessProtectionState(1) != 0;
   }
 
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.DisableProcessProtection"]/*' />
   public static bool DisableProcessProtection()
   {
-    bool result;
-    result = (Module1.CBFSFltSetProcessProtectionState(0) != 0);
-    return result;
+    return Module1.CBFSFltSetProcessProtectionState(0) != 0;
   }
 
   /// <include file='doc.xml' path='docs/doc[@for="CBFSFilter.Altitude"]/*' />
@@ -793,7 +715,7 @@ namespace CBFS_Filter
       // thrown. This setter has no getter.
       if(!mInitialized) throw(new ECBFSFilterError(21u));
       // On failure the thrown error carries the Win32 last-error code.
-      if(!(Module1.CBFSFltSetAltitudeParameter(value)!=0)) throw(new ECBFSFilterError(Module1.GetLastError()));
+      if(Module1.CBFSFltSetAltitudeParameter(value) == 0) throw(new ECBFSFilterError(Module1.GetLastError()));
     }
   }
 
@@ -821,7 +743,7 @@ namespace CBFS_Filter
       if(!mInitialized)
         CBFSFilter.mBypassDriverStack = value;
       else 
-        if(!(Module1.CBFSFltSetBypassDriverStackParameter(value?1:0) != 0)) throw(new ECBFSFilterError(Module1.GetLastError()));
+        if(Module1.CBFSFltSetBypassDriverStackParameter(value?1:0) == 0) throw(new ECBFSFilterError(Module1.GetLastError()));
     }
   }
 
@@ -886,9 +808,9 @@ namespace CBFS_Filter
       // 0x5, and flags 0x5 with value false give 0x1.
       uint newFlags;
       if(value)
-        newFlags = (uint)(mFilterFlags | 4); 
+        newFlags = mFilterFlags | 4;
       else
-        newFlags = (uint)(mFilterFlags & ((~4))); 
+        newFlags = mFilterFlags & ~4u;
       if(Active)
       {
         // The driver gets the complete flag word. The field is updated only after the driver
@@ -1123,7 +1045,7 @@ namespace CBFS_Filter
         uint newFlags;
         // Only bits 0 and 1 are replaced. For example, flags 0x5 with value 2 give (0x5 & ~0x3) |
         // 2 = 0x6. Bit 2, remote caching, is kept.
-        newFlags = ((uint) (mFilterFlags & (~(0x3)))) | ((uint) value);
+        newFlags = (mFilterFlags & ~0x3u) | (uint) value;
         if(Active)
         {
           // As with DisableRemoteCaching, the driver has to accept the new flags before the field
