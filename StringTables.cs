@@ -11,9 +11,9 @@ internal static class StringTables
         Both
     }
 
-    public static string LookupString(TableSource channelType, uint playerId)
+    public static string LookupString(TableSource direction, uint playerId)
     {
-        switch (channelType)
+        switch (direction)
         {
             case TableSource.Output:
                 return OutputTable.ContainsKey(playerId) ? OutputTable[playerId] : null;

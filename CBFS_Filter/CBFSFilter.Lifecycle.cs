@@ -86,11 +86,11 @@ namespace CBFS_Filter
             }
             finally
             {
-                DisposelessExceptionSafe();
+                FinalizeExceptionSafe();
             }
         }
 
-        private unsafe void DisposelessExceptionSafe()
+        private unsafe void FinalizeExceptionSafe()
         {
             Module1.CBFSFltFreeRulesCache(mListHead);
             mListHead = null;

@@ -1994,7 +1994,7 @@ namespace CBFS_Filter
       {
         try
         {
-          DisposelessExceptionSafe();
+          FinalizeExceptionSafe();
         }
         finally
         {
