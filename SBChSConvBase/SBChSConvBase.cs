@@ -40,7 +40,7 @@ public class TPlCharset
     {
       fInstance = new MetaClass();
     }
-    public static MetaClass /* Type: SBChSConvBase.TPlCharset.MetaClass */ Instance
+    public static MetaClass Instance
     {
       get { return fInstance; }
     }
@@ -64,12 +64,12 @@ public class TPlCharset
     {
       return new TPlCharset(NoInit);
     }
-    public MetaClass() /* Initially: MetaClass */
+    public MetaClass()
     {}
 
   }
 
-  public TPlCharset() /* Initially: TPlCharset */
+  public TPlCharset()
   {}
 
   public TPlCharset(int Shift)
@@ -97,7 +97,7 @@ public class TPlASCII : TPlCharset
     {
       fInstance = new MetaClass();
     }
-    public static new MetaClass /* Type: SBChSConvBase.TPlASCII.MetaClass */ Instance
+    public static new MetaClass Instance
     {
       get { return fInstance; }
     }
@@ -121,12 +121,12 @@ public class TPlASCII : TPlCharset
     {
       return new TPlASCII(NoInit);
     }
-    public MetaClass() /* Initially: MetaClass */
+    public MetaClass()
     {}
 
   }
 
-  public TPlASCII() /* Initially: TPlASCII */
+  public TPlASCII()
   {}
 
   public TPlASCII(int Shift) : base(Shift)
@@ -154,7 +154,7 @@ public class TPlTableCharset : TPlCharset
     {
       fInstance = new MetaClass();
     }
-    public static new MetaClass /* Type: SBChSConvBase.TPlTableCharset.MetaClass */ Instance
+    public static new MetaClass Instance
     {
       get { return fInstance; }
     }
@@ -178,12 +178,12 @@ public class TPlTableCharset : TPlCharset
     {
       return new TPlTableCharset(NoInit);
     }
-    public MetaClass() /* Initially: MetaClass */
+    public MetaClass()
     {}
 
   }
 
-  public TPlTableCharset() /* Initially: TPlTableCharset */
+  public TPlTableCharset()
   {}
 
   public TPlTableCharset(int Shift) : base(Shift)

@@ -1,9 +1,5 @@
 using System;
 
-using System.Net.Mail;
-
-using SBUtils;
-
 /* TPlNextStep */
 namespace csNextStep
 {
@@ -56,7 +52,7 @@ public class TPlNextStep : SBChSConvBase.TPlASCII
     {
       fInstance = new MetaClass();
     }
-    public static MetaClass /* Type: csNextStep.TPlNextStep.MetaClass */ Instance
+    public static MetaClass Instance
     {
       get { return fInstance; }
     }
@@ -84,12 +80,12 @@ public class TPlNextStep : SBChSConvBase.TPlASCII
     {
       return new TPlNextStep(NoInit);
     }
-    public MetaClass() /* Initially: MetaClass */
+    public MetaClass()
     {}
 
   }
 
-  public TPlNextStep() /* Initially: TPlNextStep */
+  public TPlNextStep()
   {}
 
   public TPlNextStep(int Shift) : base(Shift)

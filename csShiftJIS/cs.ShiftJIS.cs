@@ -1,9 +1,5 @@
 using System;
 
-using System.Net.Mail;
-
-using SBUtils;
-
 /* TPlShiftJISData */
 namespace csShiftJIS
 {
@@ -29,7 +25,7 @@ public class TPlShiftJISData : SBChSConvBase.TPlTableCharset
     {
       fInstance = new MetaClass();
     }
-    public static MetaClass /* Type: csShiftJIS.TPlShiftJISData.MetaClass */ Instance
+    public static MetaClass Instance
     {
       get { return fInstance; }
     }
@@ -57,12 +53,12 @@ public class TPlShiftJISData : SBChSConvBase.TPlTableCharset
     {
       return new TPlShiftJISData(NoInit);
     }
-    public MetaClass() /* Initially: MetaClass */
+    public MetaClass()
     {}
 
   }
 
-  public TPlShiftJISData() /* Initially: TPlShiftJISData */
+  public TPlShiftJISData()
   {}
 
   public TPlShiftJISData(int Shift) : base(Shift)
