@@ -80,7 +80,6 @@ namespace CBFS_Filter
             if (disposing)
             {
                 ReleaseManagedResources();
-                return;
             }
         }
 

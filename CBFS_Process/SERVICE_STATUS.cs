@@ -6,11 +6,11 @@ namespace CBFS_Process
 	/// </summary>
 	public struct SERVICE_STATUS
 	{	/// <summary>Type of service.</summary>
-		/// <summary>
+		/// <remarks>
 		/// The seven uint fields follow the Win32 SERVICE_STATUS layout in order, and a struct is
 		/// laid out sequentially by default, so reordering, adding or resizing fields would misread
 		/// native data. currentState uses the same values as DRIVER_STATE.
-		/// </summary>
+		/// </remarks>
 		public uint serviceType;
 
 		/// <summary>Current state of the service.</summary>
